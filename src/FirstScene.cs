@@ -65,8 +65,19 @@ public class FirstScene : MonoBehaviour
         StoreScreen.SetActive(false);
     }
 
+    /// <summary>
+    /// Stars for this finish are 3, 2 and 1 for places 1 to 3, else 0. Each level keeps its best,
+    /// and only a gain over it is added to AllStars, so a level never counts more than 3.
+    /// </summary>
     public void UpdateAllStarValueFunc()
     {
+        int Stars = (GlobalData.iposition >= 1 && GlobalData.iposition <= 3) ? 4 - GlobalData.iposition : 0;
+        int BestStars = PlayerPrefs.GetInt("LevelStars" + GlobalData.iLevelNo);
+        if (Stars > BestStars)
+        {
+            PlayerPrefs.SetInt("LevelStars" + GlobalData.iLevelNo, Stars);
+            PlayerPrefs.SetInt("AllStars", PlayerPrefs.GetInt("AllStars") + Stars - BestStars);
+        }
     }
 
     void Start()

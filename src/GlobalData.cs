@@ -50,4 +50,13 @@ public class GlobalData
     /// The name is spelled SetiingBtn here, and callers must use that spelling.
     /// </summary>
     public static bool SetiingBtn = false;
+
+    /// <summary>
+    /// Build indexes of the scenes loaded by name: 1 is the menu, 3 loading and 4 the race.
+    /// </summary>
+    public enum GameLevelsEnum
+    {
+        CarSelection = 2,
+        ChangeName = 5
+    }
 }

@@ -108,6 +108,8 @@ class Employee
     }
 }
 
+delegate bool CompareOp(object lhs, object rhs);
+
 class BubbleSorter
 {
     /// <summary>

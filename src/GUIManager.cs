@@ -50,8 +50,8 @@ public class GUIManager : MonoBehaviour
 
         if (GUI.Button(new Rect(300, 0, 200, 50), "Initialize Online LeaderBoard"))
         {
-            // This call and the two online calls below go to HighScoreManager methods with empty
-            // bodies, so these buttons do nothing.
+            // This call and the two online calls below go through Unity's Social API: sign in, show
+            // the board, report the score.
             HighScoreManager.init(ANDROID_APP_ID, ANDROID_APP_AUTH_ID);
         }
         if (GUI.Button(new Rect(300, 100, 200, 50), "Display Online LeaderBoard"))

@@ -208,15 +208,20 @@ public class HighScoreManager : MonoBehaviour {
 
     private static System.Action<bool> ex;
     public static void init() {
-
+        Social.localUser.Authenticate(ProcessAuthentication);
     }
 
     public static bool IsUserAuthenticated() {
-        return false;
+        return Social.localUser.authenticated;
     }
 
     public static void ProcessAuthentication(bool success) {
-        
+        if (success) {
+            Debug.Log("Authenticated, checking achievements");
+            Social.LoadAchievements(ProcessLoadedAchievements);
+        }
+        else
+            Debug.Log("Failed to authenticate");
     }
 
     public static void ProcessLoadedAchievements(UnityEngine.SocialPlatforms.IAchievement[] achievements) {
@@ -228,7 +233,7 @@ public class HighScoreManager : MonoBehaviour {
 
     public static void submitAcheivement(float percentageComplete, string IOSAchievementID) {
         Debug.Log("Reporting Acheivement " + IOSAchievementID + " on leaderboard with percentage : " + percentageComplete);
-        // init() is empty. Reporting depends on Social being authenticated somewhere else.
+        // init() signs the local user in first, so the progress can be reported.
         init();
         UnityEngine.Social.ReportProgress(IOSAchievementID, percentageComplete, (bool result) => 
         {
@@ -240,26 +245,29 @@ public class HighScoreManager : MonoBehaviour {
     }
 
     public static void DisplayOnlineLeaderboard() {
-        
+        Social.ShowLeaderboardUI();
     }
 
     public static void submitScoreToLeaderboard(int scoreToSubmit, string IOSLeaderBoardID) {
-        
+        Social.ReportScore(scoreToSubmit, IOSLeaderBoardID, (bool success) =>
+        {
+            if (success)
+                Debug.Log("Reported score " + scoreToSubmit + " to leaderboard " + IOSLeaderBoardID);
+            else
+                Debug.Log("Failed to report score");
+        });
     }
 
     public static void init(int AndroidappID, string AndroidAppAuth) {
-
-
+        init();
     }
 
     public static void DisplayOnlineLeaderboard(int AndroidLeaderBoardID) {
-
-
+        DisplayOnlineLeaderboard();
     }
 
     public static void submitScoreToLeaderboard(int scoreToSubmit, int AndroidLeaderBoardID) {
-
-
+        submitScoreToLeaderboard(scoreToSubmit, AndroidLeaderBoardID.ToString());
     }
 
 }

@@ -46,29 +46,29 @@ class MainEntryPoint : MonoBehaviour
         CompareOp employeeCompareOp = Employee.RhsIsGreater;
         BubbleSorter.Sort(employees, employeeCompareOp);
 
-        // Matching uses the literal "Player" rather than stringToEdit, so renaming the player
-        // entry stops all updates.
+        // The player's entry is matched by stringToEdit, the name it was created with.
         for (int i = 0; i < employees.Length; i++)
         {
-            // Index 0 is the lowest counter, fifth place, yet the label is left unchanged here.
-            if (i == 0 && employees[i].ToString() == "Player")
+            // Index 0 is the lowest counter, fifth place.
+            if (i == 0 && employees[i].ToString() == stringToEdit)
             {
+                txtPos.text = "5";
             }
-            if (i == 1 && employees[i].ToString() == "Player")
+            if (i == 1 && employees[i].ToString() == stringToEdit)
             {
                 txtPos.text = "4";
 
             }
-            if (i == 2 && employees[i].ToString() == "Player")
+            if (i == 2 && employees[i].ToString() == stringToEdit)
             {
                 txtPos.text = "3";
             }
-            if (i == 3 && employees[i].ToString() == "Player")
+            if (i == 3 && employees[i].ToString() == stringToEdit)
             {
                 txtPos.text = "2";
 
             }
-            if (i == 4 && employees[i].ToString() == "Player")
+            if (i == 4 && employees[i].ToString() == stringToEdit)
             {
                 txtPos.text = "1";
             }

@@ -81,7 +81,7 @@ public class MarkDonohue : MonoBehaviour
             if (other.gameObject.tag == "WaypointCollider")
             {
                 // The end collider stops the AI car. Every other waypoint trigger adds a lap, so
-                // this counts triggers, not laps.
+                // this counts triggers, not laps; the same count feeds the live position.
                 if (other.gameObject.name == "EndWaypointCollider")
                 {
                     RCC_AICarControllerIn.enabled = false;
@@ -90,6 +90,7 @@ public class MarkDonohue : MonoBehaviour
                 else
                 {
                     LapCounter++;
+                    GlobalData.iMarkDonohueNo++;
                 }
             }
         }

@@ -30,10 +30,8 @@ public class RaceManager : MonoBehaviour
             }
             else
             {
-				// The exclusive upper bound with Count - 1 means the last stored name is never
-				// picked; the store needs at least two names per opponent or Range returns 0 on a
-				// single entry.
-				int RandomVal = Random.Range(0, PlaySceneController.Instance.AllPlayersNamesStore.Count - 1);
+				// The upper bound is exclusive, so Count lets every stored name be picked.
+				int RandomVal = Random.Range(0, PlaySceneController.Instance.AllPlayersNamesStore.Count);
                 allCars[i].AllPlayersNames = PlaySceneController.Instance.AllPlayersNamesStore[RandomVal];
                 // Removing the picked name keeps opponent names unique within this race.
                 PlaySceneController.Instance.AllPlayersNamesStore.RemoveAt(RandomVal);

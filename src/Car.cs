@@ -78,12 +78,11 @@ public class Car : MonoBehaviour
                 // touching the same waypoint again within a lap does not count.
                 if (!WaypointsEmpty.Contains(other.gameObject))
                 {
-                    //This car has reached the next waypoint, increment the currentWaypoint index
-                    currentWaypoint++;
-
-                    //Detect if the Car is on the right checkpoint
-                    if (cpt_waypoint == currentWaypoint - 1)
+                    //Detect if the Car is on the right checkpoint: the next child of the waypoint container
+                    if (other.transform.GetSiblingIndex() == cpt_waypoint % other.transform.parent.childCount)
                     {
+                        //This car has reached the next waypoint, increment the currentWaypoint index
+                        currentWaypoint++;
                         WaypointsEmpty.Add(other.gameObject);
 
                         lastWaypoint = other.transform;

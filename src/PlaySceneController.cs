@@ -378,7 +378,7 @@ public class PlaySceneController : MonoBehaviour {
 				print ("GlobalData.iLevelNo"+GlobalData.iLevelNo);
 				// A new lap level unlocks only when the level just won is the highest unlocked
 				// one. Replaying an older level does not advance SelectLap.
-				if (GlobalData.iLapNo >= PlayerPrefs.GetInt ("SelectLap")) {
+				if (GlobalData.iLevelNo >= PlayerPrefs.GetInt ("SelectLap")) {
 					print("PlayerPrefs.GetInt "+PlayerPrefs.GetInt ("SelectLap"));
 					PlayerPrefs.SetInt ("SelectLap", PlayerPrefs.GetInt ("SelectLap") + 1);
 					GlobalData.iLapNo = PlayerPrefs.GetInt ("SelectLap");

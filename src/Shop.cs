@@ -464,6 +464,8 @@ public class Shop : MonoBehaviour
     public void	ONSelect_Car()
     {
         GlobalData.LastSceneName = "CarSelection";
+        // The race switches its music in on this marker.
+        SoundScripts.Instance.AllScreenStr = "GamePlay";
 
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.AllButtons);
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.CarSelect);

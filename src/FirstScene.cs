@@ -220,9 +220,9 @@ public class FirstScene : MonoBehaviour
 
     public IEnumerator FadeIn(Image ImgObj, float AlphaVal, float Speed)
     {
-        // The loop runs while alpha stays at or above the target, and the inner check stops
-        // changing it once alpha drops below. Alpha does not settle exactly on the target.
-        while (ImgObj.color.a >= AlphaVal)
+        // The loop runs while alpha stays above the target, so it also ends when a step lands
+        // exactly on it. Alpha does not settle exactly on the target.
+        while (ImgObj.color.a > AlphaVal)
         {
             if (ImgObj.color.a > AlphaVal)
             {
@@ -239,8 +239,8 @@ public class FirstScene : MonoBehaviour
 
     public IEnumerator FadeOut(Image ImgObj, float AlphaVal, float Speed)
     {
-        // This mirrors FadeIn. With a target of 1, the loop exits once alpha goes past 1.
-        while (ImgObj.color.a <= AlphaVal)
+        // This mirrors FadeIn. With a target of 1, the loop exits once alpha reaches 1.
+        while (ImgObj.color.a < AlphaVal)
         {
             if (ImgObj.color.a < AlphaVal)
             {

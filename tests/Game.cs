@@ -34,29 +34,50 @@ static class Game
     }
 
     // A fresh launch with the name "Alice" saved goes to the menu; any other scene is then loaded
-    // as its caller would and started.
-    public static void Open(int scene)
+    // as its caller would and started. Returns what was printed.
+    public static string Open(int scene)
     {
         Launch();
         PlayerPrefs.SetString("PlayerName", "Alice");
-        Run("wait 0.5");
+        string output = Run("wait 0.5");
         if (scene != 1)
         {
             Application.LoadLevel(scene);
-            Run("wait 0.1");
+            output += Run("wait 0.1");
         }
+        return output;
+    }
+
+    // The race scene after its start lights: isStart is true.
+    public static void Race()
+    {
+        Open(4);
+        Run("wait 4.2");
+    }
+
+    public static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>()[0];
     }
 
     // Runs the commands and returns what they printed.
     public static string Run(params string[] commands)
+    {
+        return Capture(() =>
+        {
+            foreach (string command in commands)
+                Host.Execute(command);
+        });
+    }
+
+    public static string Capture(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            foreach (string command in commands)
-                Host.Execute(command);
+            action();
         }
         finally
         {

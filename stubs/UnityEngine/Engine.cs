@@ -33,7 +33,7 @@ namespace UnityEngine
         static List<Routine> routines = new List<Routine>();
         internal static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         internal static AsyncOperation pendingLoad;
-        internal static int frame;
+        static int frame;
         static float fixedTime;
         static bool loading;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();

@@ -15,7 +15,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 
@@ -29,11 +28,6 @@ namespace UnityEngine
         {
             t = Math.Clamp(t, 0f, 1f);
             return a + (b - a) * t;
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
         }
     }
 

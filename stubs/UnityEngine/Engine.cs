@@ -100,11 +100,11 @@ namespace UnityEngine
             routine.resumeAt = Time.time + (wait != null ? wait.seconds : 0f);
         }
 
-        static void Broadcast(string message, bool startedOnly = true)
+        static void Broadcast(string message)
         {
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour b && b.enabled && (b.started || !startedOnly) && Live(b))
+                    if (c is MonoBehaviour b && b.enabled && b.started && Live(b))
                         Call(b, message);
         }
 

@@ -29,9 +29,8 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.from = from;
-        tween.to = new Vector3(Value(args, "x", from.x), Value(args, "y", from.y), Value(args, "z", from.z));
-        if (kind == "fade")
-            tween.to = new Vector3(Value(args, "a", from.x), 0f, 0f);
+        tween.to = kind == "fade" ? new Vector3(Value(args, "a", from.x), 0f, 0f)
+            : new Vector3(Value(args, "x", from.x), Value(args, "y", from.y), Value(args, "z", from.z));
         tween.duration = Value(args, "time", 1f);
         tween.ease = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
         tween.oncomplete = args["oncomplete"] as string;

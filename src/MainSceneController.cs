@@ -514,6 +514,7 @@ public class MainSceneController : MonoBehaviour
     {
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.AllButtons);
         SettingCanvas.SetActive(false);
+        GlobalData.SetiingBtn = true;
     }
 
     public void MM_ChangeNameBtnFunc()

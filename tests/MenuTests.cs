@@ -79,6 +79,8 @@ public class MenuTests
 
         Game.Run("OnCloseSettingBtn");
         Assert.False(menu.SettingCanvas.activeSelf);
+        Game.Run("OnControll");
+        Assert.True(menu.SettingCanvas.activeSelf);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // The engine's part at run time: turns typed lines into taps, waits and car movements, then prints
-// each on-screen Text and Image whose text or sprite changed. Log lines print as they happen.
+// each object the command showed or hid and each on-screen Text and Image whose text or sprite
+// changed. Log lines print as they happen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,6 +14,14 @@ using UnityEngine.UI;
 public static class Host
 {
     static Dictionary<Graphic, string> shown = new Dictionary<Graphic, string>();
+    static Dictionary<GameObject, bool> active = new Dictionary<GameObject, bool>();
+    static Dictionary<string, Button> bound = new Dictionary<string, Button>();
+
+    // Binds a button to the command that taps it, as a scene file's OnClick does.
+    public static void Bind(Button button, string command)
+    {
+        bound[command] = button;
+    }
 
     public static void Execute(string line)
     {
@@ -45,9 +54,18 @@ public static class Host
     }
 
     // Calls the public method on the loaded scene's behaviour that has it, as a Button's OnClick does;
-    // the argument is a number or the name of a GameObject.
+    // the argument is a number or the name of a GameObject. A bound button that is hidden, not
+    // interactable or not enabled does nothing.
     static void Tap(string method, string arg)
     {
+        Button button;
+        string command = arg == null ? method : method + " " + arg;
+        if (bound.TryGetValue(command, out button) && button
+            && !(button.gameObject.activeInHierarchy && button.interactable && button.enabled))
+        {
+            Console.WriteLine("button " + command + " is off");
+            return;
+        }
         foreach (MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Reverse())
         {
             MethodInfo info = behaviour.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
@@ -89,9 +107,19 @@ public static class Host
             + ", AllStars " + PlayerPrefs.GetInt("AllStars") + ", PlayerName " + PlayerPrefs.GetString("PlayerName");
     }
 
-    // Prints each on-screen Text and Image whose text or sprite changed.
+    // Prints each object shown or hidden since the last command (not those a scene load built), then
+    // each on-screen Text and Image whose text or sprite changed.
     static void PrintScreen()
     {
+        Dictionary<GameObject, bool> now = new Dictionary<GameObject, bool>();
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
+        {
+            bool was;
+            now[t.gameObject] = t.gameObject.activeSelf;
+            if (active.TryGetValue(t.gameObject, out was) && was != t.gameObject.activeSelf)
+                Console.WriteLine("  " + (was ? "hidden " : "shown ") + t.gameObject.name);
+        }
+        active = now;
         foreach (Graphic graphic in UnityEngine.Object.FindObjectsOfType<Graphic>())
         {
             Image image = graphic as Image;

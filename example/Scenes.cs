@@ -102,6 +102,9 @@ public static class Scenes
         menu.MM_ControlBtn1.transform.position = new Vector3(1100f, 500f, 0f);
         menu.MM_ControlBtn2.transform.position = new Vector3(1100f, 400f, 0f);
         menu.MM_ControlBtn3.transform.position = new Vector3(1100f, 300f, 0f);
+        Host.Bind(menu.BtnTouchEvent, "ChangeController 0");
+        Host.Bind(menu.BtnTiltEvent, "ChangeController 1");
+        Host.Bind(menu.BtnSteeringEvent, "ChangeController 2");
         Add<GUIManager>(root.transform, "Leaderboard").leaderboardName = "Local";
         Add<LineAnimScripts>(root.transform, "Line", new Vector3(200f, 600f, 0f));
     }
@@ -112,8 +115,10 @@ public static class Scenes
         GameObject camera = new GameObject("MainCamera");
         Shop shop = camera.AddComponent<Shop>();
         Fill(shop);
-        shop.BtnNext.AddComponent<Button>();
-        shop.BtnPre.AddComponent<Button>();
+        Host.Bind(shop.BtnNext.AddComponent<Button>(), "Next");
+        Host.Bind(shop.BtnPre.AddComponent<Button>(), "Previous");
+        Host.Bind(shop.CS_BuyBtn.AddComponent<Button>(), "BuyCarFunc");
+        Host.Bind(shop.CS_PlayObj.AddComponent<Button>(), "ONSelect_Car");
         shop.CS_PrevObj.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
         shop.CS_NextObj.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
         Transform turntable = new GameObject("Turntable").AddComponent<Rotate>().transform;
@@ -143,6 +148,7 @@ public static class Scenes
         GameObject root = new GameObject("PlayScene");
         PlaySceneController play = root.AddComponent<PlaySceneController>();
         Fill(play);
+        Host.Bind(play.NextBtn, "OnNext");
         Transform t = root.transform;
         play.CS_NoCount = Many<Text>(t, "CS_NoCount");
         play.CS_Names = Many<Text>(t, "CS_Names");

@@ -69,7 +69,8 @@ public class ShopTests
     {
         Game.Open(2);
         FirstScene first = FirstScene.Instance;
-        Game.Run("BuyCarFunc");
+        Shop shop = Game.Find<Shop>();
+        shop.BuyCarFunc();
         Assert.True(first.StoreScreen.activeSelf);
         Assert.Equal(5000, PlayerPrefs.GetInt("Coins"));
 
@@ -87,7 +88,7 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("Car02"));
 
         PlayerPrefs.SetInt("Coins", 10000);
-        Game.Run("BuyCarFunc");
+        shop.BuyCarFunc();
         Assert.True(first.StoreScreen.activeSelf);
         Assert.Equal(10000, PlayerPrefs.GetInt("Coins"));
     }

@@ -26,12 +26,12 @@ namespace UnityEngine
             Engine.kept.Add(root.gameObject);
         }
 
-        // Only active objects are found, as in Unity.
-        public static T[] FindObjectsOfType<T>() where T : Object
+        // Only active objects are found unless inactive ones are asked for, as in Unity.
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             List<T> found = new List<T>();
             foreach (GameObject go in Engine.objects.ToArray())
-                if (go.activeInHierarchy)
+                if (includeInactive || go.activeInHierarchy)
                     foreach (Component c in go.components)
                         if (c is T t)
                             found.Add(t);

@@ -15,6 +15,7 @@ public class Car : MonoBehaviour
     public int Min;
     public int Sec;
     public int MiliSec;
+    private float MiliSecTime;
     public List<GameObject> WaypointsEmpty = new List<GameObject>();
     public bool GamePlayFlag = true;
 
@@ -29,12 +30,14 @@ public class Car : MonoBehaviour
     {
         if (!GlobalData.iGamePause && GamePlayFlag)
         {
-            // Each unit rolls over only after passing 60 and resetting to zero, so every unit
-            // counts 0 to 61. The step that triggers a rollover adds nothing to MiliSec.
-            if (MiliSec > 60)
+            // MiliSec counts sixtieths of a second. MiliSecTime keeps the fraction that a fixed step
+            // leaves over, and a rollover carries what is past 60, so a second takes 60 of them.
+            MiliSecTime += Time.fixedDeltaTime * 60;
+            if (MiliSecTime >= 60)
             {
+                MiliSecTime -= 60;
                 MiliSec = 0;
-                if (Sec > 60)
+                if (Sec >= 59)
                 {
                     Sec = 0;
                     if (Min > 60)
@@ -53,9 +56,7 @@ public class Car : MonoBehaviour
             }
             else
             {
-                // The step is truncated to an int. With the default 0.02 s fixed step, 0.02 * 60 =
-                // 1.2 becomes 1, so MiliSec counts fixed steps, not milliseconds.
-                MiliSec += (int)(Time.fixedDeltaTime * 60);
+                MiliSec = (int)MiliSecTime;
             }
         }
     }

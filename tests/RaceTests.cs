@@ -107,6 +107,8 @@ public class RaceTests
         int sec = player.Sec;
         Game.Run("wait 1.3");
         Assert.True(player.Sec > sec);
+        Game.Run("wait 60");
+        Assert.Equal(Game.Find<RaceManager>().timeLeft, player.Min * 60 + player.Sec + player.MiliSec / 60f, 0.05f);
         Game.Run("pass 0 0", "pass 0 1");
         Assert.Equal(2, player.cpt_waypoint);
         Assert.Same(Waypoint(1), player.lastWaypoint);

@@ -38,6 +38,8 @@ public class RaceManager : MonoBehaviour
             }
 
             carOrder.Add(allCars[i]);
+            // Until the board is first built, each car's row is its starting one.
+            allCars[i].CarRankNo = i;
         }
         
         // Standings refresh every 0.05 seconds, not every frame.
@@ -87,7 +89,7 @@ public class RaceManager : MonoBehaviour
 
     /// <summary>
     /// While racing, rebuilds the board from live positions; otherwise only updates finish times of
-    /// opponents in starting order.
+    /// opponents in the rows that hold their names.
     /// </summary>
     public void ManualUpdate()
     {
@@ -97,6 +99,8 @@ public class RaceManager : MonoBehaviour
             {
                 // GetCarPosition is 1-based, so index is the 0-based board row.
                 int index = car.GetCarPosition(allCars) - 1;
+                // The board row that holds the car's name, where its time goes after the race.
+                car.CarRankNo = index;
 
                 PlaySceneController.Instance.GP_TMPRankNameList[index].text = car.AllPlayersNames;
                 PlaySceneController.Instance.GP_Times.text = FormatTime();
@@ -133,7 +137,7 @@ public class RaceManager : MonoBehaviour
             {
                 if (carOrder[i].AllPlayersNames != PlayerPrefs.GetString("PlayerName"))
                 {
-                    PlaySceneController.Instance.CS_Times[i].text = carOrder[i].Min.ToString("D2") + ":" + carOrder[i].Sec.ToString("D2") + ":" + carOrder[i].MiliSec.ToString("D2");
+                    PlaySceneController.Instance.CS_Times[carOrder[i].CarRankNo].text = carOrder[i].Min.ToString("D2") + ":" + carOrder[i].Sec.ToString("D2") + ":" + carOrder[i].MiliSec.ToString("D2");
                 }
             }
         }

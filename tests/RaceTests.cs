@@ -81,6 +81,21 @@ public class RaceTests
     }
 
     [Fact]
+    public void Standings_AfterTheFinish_EachRivalsTimeStandsBesideItsName()
+    {
+        Game.Race();
+        PlaySceneController play = PlaySceneController.Instance;
+        Car mario = PlayerCar(1);
+        Game.Run("pass 2 0", "pass 2 1", "pass 2 2", "pass 1 0", "pass 1 1", "pass 0 0", "pass 0 1", "pass 0 2", "pass 0 3", "wait 0.1");
+        Assert.Equal(mario.AllPlayersNames, play.CS_Names[2].text);
+        Game.Run("pass 0 4", "pass 1 2", "pass 1 3", "pass 1 4", "wait 1");
+        Assert.False(mario.GamePlayFlag);
+        Assert.Equal(mario.Min.ToString("D2") + ":" + mario.Sec.ToString("D2") + ":" + mario.MiliSec.ToString("D2"), play.CS_Times[2].text);
+        Assert.Equal(PlayerCar(2).AllPlayersNames, play.CS_Names[1].text);
+        Assert.Equal(PlayerCar(2).Sec, int.Parse(play.CS_Times[1].text.Split(':')[1]));
+    }
+
+    [Fact]
     public void Standings_RivalNames_AnyStoredNameCanBePicked_NoRepeats()
     {
         Game.Race();

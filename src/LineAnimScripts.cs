@@ -18,10 +18,9 @@ public class LineAnimScripts : MonoBehaviour
     {
         FirstPosVal = transform.position;
 
-        // Passing the start x as Xpos means the horizontal offset is skipped when the object sits
-        // at x = 0.
+        // Xpos and Ypos are flags: a non-zero one offsets that axis, wherever the object sits.
         StartCoroutine(MoveXYPosFunc(gameObject,
-            FirstPosVal.x,
+            1f,
             0f,
             Distance,
             0f,
@@ -38,9 +37,9 @@ public class LineAnimScripts : MonoBehaviour
         float currposX;
         if (Xpos != 0f)
         {
-            // With Distance 1000 and a start x of 200, the object jumps to 1200 and tweens to
-            // -800, a span of twice Distance.
-            currposX = FirstPosVal.x - DistanceX;
+            // With Distance 1000 and a start x of 200, the object jumps to 1200 and tweens back
+            // to 200.
+            currposX = FirstPosVal.x;
             MoveObj.transform.position = new Vector3(FirstPosVal.x + DistanceX,
             FirstPosVal.y,
             FirstPosVal.z);
@@ -53,7 +52,7 @@ public class LineAnimScripts : MonoBehaviour
         float currposY;
         if (Ypos != 0f)
         {
-            currposY = FirstPosVal.y - DistanceX;
+            currposY = FirstPosVal.y;
             MoveObj.transform.position = new Vector3(FirstPosVal.x,
           FirstPosVal.y + DistanceY,
           FirstPosVal.z);
@@ -86,7 +85,7 @@ public class LineAnimScripts : MonoBehaviour
     private void RepetAnimFunc()
     {
         StartCoroutine(MoveXYPosFunc(gameObject,
-            FirstPosVal.x,
+            1f,
             0f,
             Distance,
             0f,

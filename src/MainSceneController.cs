@@ -224,21 +224,21 @@ public class MainSceneController : MonoBehaviour
 
         // The three buttons slide in from 300 units right, staggered by 0.1, 0.35 and 0.7 s.
         StartCoroutine(MoveXYPosFunc(MM_ControlBtn1.gameObject,
-            MM_PlayBtn.transform.position.x,
+            1f,
             0f,
             300f,
             0f,
             .1f));
 
         StartCoroutine(MoveXYPosFunc(MM_ControlBtn2.gameObject,
-            MM_PlayBtn.transform.position.x,
+            1f,
             0f,
             300f,
             0f,
             .35f));
 
         StartCoroutine(MoveXYPosFunc(MM_ControlBtn3.gameObject,
-            MM_PlayBtn.transform.position.x,
+            1f,
             0f,
             300f,
             0f,

@@ -21,8 +21,13 @@ public class MenuTests
 
         // Back from a race: no zoom, the ad set for the return, menu music over the game music.
         Application.LoadLevel(4);
-        log = Game.Run("wait 0.1", "OnMenu", "wait 1.2");
+        log = Game.Run("wait 0.1", "OnMenu");
+        while (Application.loadedLevel != 1)
+            log += Game.Run("wait 0.02");
         menu = Game.Find<MainSceneController>();
+        menu.MM_PlayBtn.transform.position = new Vector3(0f, 300f, 0f);
+        log += Game.Run("wait 0.02");
+        Assert.Equal(1400f, menu.MM_ControlBtn1.transform.position.x, 1);
         Assert.Equal(Vector3.one, menu.MM_BG.transform.localScale);
         log += Game.Run("wait 2");
         Assert.Contains("Ads: Top False True True", log);

@@ -36,17 +36,20 @@ public class SoundAndEffectsTests
     {
         Game.Open(1);
         Transform line = Game.Find<LineAnimScripts>().transform;
-        float lowest = line.position.x, last = lowest;
+        Transform lineAtZero = new GameObject("LineAtZero").AddComponent<LineAnimScripts>().transform;
+        float lowest = line.position.x, last = lowest, farthest = 0f;
         bool repeated = false;
         for (int frame = 0; frame < 200; frame++)
         {
             Game.Run("wait 0.02");
             lowest = System.Math.Min(lowest, line.position.x);
-            repeated |= line.position.x - last > 1000f;
+            repeated |= line.position.x - last > 900f;
             last = line.position.x;
+            farthest = System.Math.Max(farthest, lineAtZero.position.x);
         }
-        Assert.Equal(-800f, lowest, 1);
+        Assert.Equal(200f, lowest, 1);
         Assert.True(repeated);
+        Assert.Equal(1000f, farthest, 1);
 
         Game.Run("OnPlay", "wait 1.2");
         Transform turntable = Game.Find<Rotate>().transform;

@@ -32,7 +32,12 @@ public class SoundScripts : MonoBehaviour {
 
     void Awake()
     {
-        // Each scene with this component replaces Instance, keeping the last one created.
+        // Only the first hub is kept: a copy that a later scene load creates destroys its object.
+        if (Instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(this);
         Instance = this;
     }
@@ -48,8 +53,7 @@ public class SoundScripts : MonoBehaviour {
 
     public void StopSounds(AudioSource SoundIn)
     {
-        if (GlobalData.isSound)
-            SoundIn.Stop();
+        SoundIn.Stop();
     }
 
     /// <summary>

@@ -10,6 +10,10 @@ public class SoundAndEffectsTests
         SoundScripts sounds = SoundScripts.Instance;
         Assert.True(sounds.gameObject);
         Assert.Single(Object.FindObjectsOfType<SoundScripts>());
+        Application.LoadLevel(0);
+        Game.Run("wait 0.02");
+        Assert.Single(Object.FindObjectsOfType<SoundScripts>());
+        Assert.Same(sounds, SoundScripts.Instance);
 
         sounds.MuteSounds();
         Assert.True(sounds.AllButtons.mute && sounds.wrong_way.mute && !sounds.CarSkidding.mute);

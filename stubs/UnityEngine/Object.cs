@@ -26,6 +26,12 @@ namespace UnityEngine
             Engine.kept.Add(root.gameObject);
         }
 
+        // Destroys a GameObject with its children at once; Unity waits for the end of the frame.
+        public static void Destroy(Object obj)
+        {
+            Engine.Destroy((GameObject)obj);
+        }
+
         // Only active objects are found unless inactive ones are asked for, as in Unity.
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {

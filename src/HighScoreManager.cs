@@ -29,10 +29,10 @@ public class HighScoreManager : MonoBehaviour {
             print("leaderboard not found");
             return;
         }
-        int temp = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
-        if (temp != 0)
+        int totalPlayers = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
+        if (totalPlayers != 0)
         {
-            for (i = 0; i < temp; i++)
+            for (i = 0; i < totalPlayers; i++)
             {
 
 
@@ -77,10 +77,10 @@ public class HighScoreManager : MonoBehaviour {
 
         score = new SubmitScore();
 
-        int temp = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
-        if (temp != 0)
+        int totalPlayers = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
+        if (totalPlayers != 0)
         {
-            for (i = 0; i < temp; i++)
+            for (i = 0; i < totalPlayers; i++)
             {
                 myStrs.Add(PlayerPrefs.GetString("PlayerName" + leaderboardName + (i + 1).ToString()));
                 myInts.Add(PlayerPrefs.GetInt("PlayerScore" + leaderboardName + (i + 1).ToString()));
@@ -152,12 +152,12 @@ public class HighScoreManager : MonoBehaviour {
         stringToShow1 = string.Empty;
         stringToShow2 = string.Empty;
 
-        int temp = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
-        if (temp != 0)
+        int totalPlayers = PlayerPrefs.GetInt("TotalPlayer" + leaderboardName);
+        if (totalPlayers != 0)
         {
 
             score = new SubmitScore();
-            for (i = 0; i < temp; i++)
+            for (i = 0; i < totalPlayers; i++)
             {
                 myStrs.Add(PlayerPrefs.GetString("PlayerName" + leaderboardName + (i + 1).ToString()));
                 myInts.Add(PlayerPrefs.GetInt("PlayerScore" + leaderboardName + (i + 1).ToString()));
@@ -177,14 +177,14 @@ public class HighScoreManager : MonoBehaviour {
             }
 
         }
-        string[] temp1 = new string[2];
-        temp1[0] = stringToShow1;
-        temp1[1] = stringToShow2;
+        string[] shownScores = new string[2];
+        shownScores[0] = stringToShow1;
+        shownScores[1] = stringToShow2;
 
         print("score on leaderboard :" + leaderboardName);
         print(stringToShow1);
         print(stringToShow2);
-        return temp1;
+        return shownScores;
     }
 
     public static string curHighScore(string leaderboardName) {
@@ -201,7 +201,7 @@ public class HighScoreManager : MonoBehaviour {
 
         // Rank 1 holds the highest score, because saveHighScore writes entries in descending
         // order. A missing key gives "0".
-        int maxInt = PlayerPrefs.GetInt("PlayerScore" + leaderboardName + (("1").ToString()));
+        int maxInt = PlayerPrefs.GetInt("PlayerScore" + leaderboardName + "1");
                 
         return maxInt.ToString();
     }

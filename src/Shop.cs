@@ -257,7 +257,7 @@ public class Shop : MonoBehaviour
             SoundScripts.Instance.AudioDecressFunc(SoundScripts.Instance.GamePlay, 0f, 2f);
         }
 
-        ChangePointLoightFunc();
+        ChangeCarNameAndNavBtnsFunc();
         FirstScene.Instance.VisibleOffLoadingScreen();
 
         iTween.FadeTo(CS_PrevObj.gameObject, iTween.Hash("a", 1f, "time", 0.3f, "easetype", iTween.EaseType.easeOutExpo));
@@ -388,7 +388,7 @@ public class Shop : MonoBehaviour
     /// <summary>
     /// Sets the car name sprite and disables Previous on the first car and Next on the last.
     /// </summary>
-    private void	ChangePointLoightFunc()
+    private void	ChangeCarNameAndNavBtnsFunc()
     {
         for (int i = 0; i < FirstScene.Instance.CS_CarNameList.Count; i++)
         {
@@ -435,7 +435,7 @@ public class Shop : MonoBehaviour
     }
 
     /// <summary>
-    /// No bound check here; ChangePointLoightFunc must disable Next on the last car to keep iCarNo
+    /// No bound check here; ChangeCarNameAndNavBtnsFunc must disable Next on the last car to keep iCarNo
     /// in range.
     /// </summary>
     public void	Next()
@@ -443,7 +443,7 @@ public class Shop : MonoBehaviour
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.AllButtons);
 
         GlobalData.iCarNo++;
-        ChangePointLoightFunc();
+        ChangeCarNameAndNavBtnsFunc();
         StartCoroutine(ChangeCarAllValuesFunc());
 
         ChangePlaynBuyBtnFunc();
@@ -455,7 +455,7 @@ public class Shop : MonoBehaviour
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.AllButtons);
 
         GlobalData.iCarNo--;
-        ChangePointLoightFunc();
+        ChangeCarNameAndNavBtnsFunc();
         StartCoroutine(ChangeCarAllValuesFunc());
 
         ChangePlaynBuyBtnFunc();

@@ -33,10 +33,10 @@ public class FirstScene : MonoBehaviour
 
     public string BannerAdsFlag = string.Empty;
 
-    public void AllScreenCloseFunc(GameObject Temp)
+    public void AllScreenCloseFunc(GameObject ScreenObj)
     {
         SoundScripts.Instance.PlaySounds(SoundScripts.Instance.AllButtons);
-        Temp.SetActive(false);
+        ScreenObj.SetActive(false);
     }
 
     public void VisibleOnStoreScreenFunc()
@@ -189,9 +189,9 @@ public class FirstScene : MonoBehaviour
         yield return new WaitForSeconds(TimeVal);
         if (PlayerPrefs.GetString("PlayerName") == string.Empty)
         {
-            // An empty player name opens build index 5. Any other name opens index 1, so the build
-            // order of scenes must match.
-            Application.LoadLevelAsync(5);
+            // An empty player name opens the name screen, build index 5. Any other name opens
+            // index 1, so the build order of scenes must match.
+            Application.LoadLevelAsync((int)GlobalData.GameLevelsEnum.ChangeName);
         }
         else
         {

@@ -435,8 +435,8 @@ public class Shop : MonoBehaviour
     }
 
     /// <summary>
-    /// No bound check here; ChangeCarNameAndNavBtnsFunc must disable Next on the last car to keep iCarNo
-    /// in range.
+    /// No bound check here; ChangeCarNameAndNavBtnsFunc must disable Next on the last car to keep
+    /// iCarNo in range.
     /// </summary>
     public void	Next()
     {

@@ -370,7 +370,7 @@ public class PlaySceneController : MonoBehaviour {
 			CanvasComplete.SetActive (true);
 			FirstScene.Instance.UpdateAllStarValueFunc ();
 			CS_StarMainText.text = PlayerPrefs.GetInt ("AllStars").ToString () + "/45";
-			int tempi = GlobalData.iposition - 1;
+			int placeIndex = GlobalData.iposition - 1;
 			if(GlobalData.iposition!=1){
 				print ("NextBtn.interactable"+GlobalData.iposition);
 				NextBtn.interactable = false;
@@ -388,7 +388,7 @@ public class PlaySceneController : MonoBehaviour {
 			// The star sprite is picked by finishing place, index iposition - 1. A place past the
 			// end of LevelStarSprites leaves the previous sprite in place.
 			for (int i = 0; i < LevelStarSprites.Count; i++) {
-				if(i==tempi){
+				if(i==placeIndex){
 					GP_StarsImg.sprite = LevelStarSprites [i];
 				}
 			}

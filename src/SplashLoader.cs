@@ -37,7 +37,7 @@ public class SplashLoader : MonoBehaviour
         {
             // Async progress stops near 90 until activation, so the text rarely shows 100.
             percText.text = ((int)(asyncLoad.progress * 100)).ToString();
-            Bar.fillAmount = asyncLoad.progress / 1f;
+            Bar.fillAmount = asyncLoad.progress;
 
             yield return null;
         }	

@@ -34,32 +34,22 @@ public class LineAnimScripts : MonoBehaviour
         float DistanceY,
         float TimeVal)
     {
-        float currposX;
+        float currposX = FirstPosVal.x;
         if (Xpos != 0f)
         {
             // With Distance 1000 and a start x of 200, the object jumps to 1200 and tweens back
             // to 200.
-            currposX = FirstPosVal.x;
             MoveObj.transform.position = new Vector3(FirstPosVal.x + DistanceX,
             FirstPosVal.y,
             FirstPosVal.z);
         }
-        else
-        {
-            currposX = FirstPosVal.x;
-        }
 
-        float currposY;
+        float currposY = FirstPosVal.y;
         if (Ypos != 0f)
         {
-            currposY = FirstPosVal.y;
             MoveObj.transform.position = new Vector3(FirstPosVal.x,
           FirstPosVal.y + DistanceY,
           FirstPosVal.z);
-        }
-        else
-        {
-            currposY = FirstPosVal.y;
         }
 
         MoveObj.transform.localScale = Vector3.one;
